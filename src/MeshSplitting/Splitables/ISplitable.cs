@@ -1,0 +1,9 @@
+using UnityEngine; 
+
+namespace MeshSplitting.Splitables
+{
+	public interface ISplitable
+	{
+		void Split(Transform splitTransform);
+	}
+}

@@ -45,6 +45,7 @@ public static class Scenes {
 		menu.mediKitPack = New("mediKitPack", menu.storePanel);
 		menu.missilePack = New("missilePack", menu.storePanel, false);
 		menu.removeAdsBtn = New("removeAdsBtn", m);
+		menu.policyPanelOn = true;
 	}
 
 	static void LevelSelectionScene() {

@@ -401,7 +401,7 @@ public class GamePlayManager : MonoBehaviour
         }
 
         listener.enabled = false;
-        Analytics.LogLevelComplete(GameConstants.activeLevel-1);
+        Analytics.LogLevelComplete(GameConstants.activeLevel);
         levelCompletePanel.SetActive(true);
         GameConstants.isLevelComplete = true;
         nextLevel();

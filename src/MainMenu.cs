@@ -14,6 +14,7 @@ public class MainMenu : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		Time.timeScale = 1;
+		GameConstants.policyPanelOn = policyPanelOn;
 		if (PlayerPrefs.HasKey (GameConstants.unlockedLevels)) {
 		} else {
 			PlayerPrefs.SetInt (GameConstants.unlockedLevels, 1);

@@ -31,6 +31,7 @@ public class MenuTests : Play {
 
 	[Fact]
 	public void TheBackKeyShowsTheExitPanelWhereNoClosesAndYesQuits() {
+		GameConstants.policyPanelOn = false;
 		Load("MainMenu");
 		Run("key Escape");
 		Assert.True(Active("exitPanel") && Printed("[ads] ShowChartboost"));

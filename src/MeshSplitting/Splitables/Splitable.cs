@@ -5,7 +5,6 @@ using MeshSplitting.SplitterMath;
 namespace MeshSplitting.Splitables
 {
 	[AddComponentMenu("Mesh Splitting/Splitable")]
-	[RequireComponent(typeof(MeshFilter))]
 	public class Splitable : MonoBehaviour, ISplitable
 	{
 		/// <summary>

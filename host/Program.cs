@@ -42,14 +42,15 @@ public static class Commands {
 			case "quit": Application.Quit(); break;
 			default: Console.WriteLine("unknown command " + w[0] + ": tap, key, hit, stay, leave, enter, break, wait, load, show, quit"); return;
 			}
-		} catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException) {
+		} catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException || e is InvalidCastException || e is OverflowException) {
 			Console.WriteLine("cannot run '" + line + "': " + e.Message);
 			return;
 		}
 		if (!Engine.QuitRequested) Engine.Frame();
-		if (Engine.QuitRequested)
-			foreach (GameObject go in SceneManager.GetActiveScene().GetRootGameObjects())
-				foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>()) Engine.Call(mb, "OnApplicationQuit");
+		if (!Engine.QuitRequested) return;
+		foreach (GameObject go in SceneManager.GetActiveScene().GetRootGameObjects())
+			foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>()) Engine.Call(mb, "OnApplicationQuit");
+		PlayerPrefs.Save();
 	}
 
 	static GameObject Find(string name) {

@@ -32,7 +32,7 @@ namespace UnityEngine {
 		public static bool GetKeyUp(KeyCode key) => Engine.keysUp.Contains(key);
 	}
 
-	/// <summary>Ints in memory; where PLAYERPREFS names a file, it is read at first use and Save writes it.</summary>
+	/// <summary>Ints in memory; where PLAYERPREFS names a file, it is read at first use and Save writes it (the host saves on quit).</summary>
 	public static class PlayerPrefs {
 		static Dictionary<string, int> values;
 		static string FilePath => Environment.GetEnvironmentVariable("PLAYERPREFS");

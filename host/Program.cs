@@ -3,6 +3,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -80,6 +81,10 @@ public static class Commands {
 	static void Show(GameObject go, string indent) {
 		if (!go.activeSelf) return;
 		string value = go.GetComponent<Text>() is Text text ? " \"" + text.text + "\"" : go.GetComponent<Slider>() is Slider slider ? " " + slider.value : "";
+		if (go.GetComponent<MeshFilter>() is MeshFilter filter && filter.mesh?.triangles.Length > 0) {
+			float[] ys = filter.mesh.triangles.Select(v => go.transform.TransformPoint(filter.mesh.vertices[v]).y).ToArray();
+			value += " " + filter.mesh.triangles.Length / 3 + " triangles, y " + ys.Min() + " to " + ys.Max();
+		}
 		Console.WriteLine(indent + go.name + value);
 		for (int i = 0; i < go.transform.childCount; i++) Show(go.transform.GetChild(i).gameObject, indent + "  ");
 	}

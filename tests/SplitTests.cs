@@ -1,4 +1,5 @@
 using System.Linq;
+using MeshSplitting.Splitables;
 using MeshSplitting.SplitterMath;
 using MeshSplitting.Splitters;
 using UnityEngine;
@@ -10,19 +11,26 @@ public class SplitTests : Play {
 		Level(1);
 		Run("enter Blade Box");
 		Assert.False(Active("Box"));
-		Mesh upper = Get<MeshFilter>("Box Upper").mesh, lower = Get<MeshFilter>("Box Lower").mesh;
-		Assert.Equal(36, upper.triangles.Length + lower.triangles.Length);
-		Assert.True(upper.triangles.Where((v, i) => i % 3 == 0).All(v => upper.vertices[v].y > 0));
-		Assert.True(lower.triangles.Where((v, i) => i % 3 == 0).All(v => lower.vertices[v].y < 0));
+		float[] upper = WorldHeights("Box Upper"), lower = WorldHeights("Box Lower");
+		Assert.True(upper.Min() > -SplitterHelper.Threshold && upper.Min() < SplitterHelper.Threshold);
+		Assert.True(lower.Max() < SplitterHelper.Threshold && lower.Max() > -SplitterHelper.Threshold);
+		Assert.Equal((0.5f, -0.5f), (upper.Max(), lower.Min()));
 		Assert.True(Active("Blade"));
+	}
+
+	static float[] WorldHeights(string name) {
+		MeshFilter filter = Get<MeshFilter>(name);
+		return filter.mesh.triangles.Select(v => filter.transform.TransformPoint(filter.mesh.vertices[v]).y).ToArray();
 	}
 
 	[Fact]
 	public void ASingleCutSplitterRemovesItselfAfterItsCutOrATenthOfASecond() {
 		Level(1);
-		GameObject.Find("Blade").AddComponent<SplitterSingleCut>();
-		Run("enter Blade Box");
-		Assert.False(Active("Blade"));
+		GameObject knife = new GameObject("Knife");
+		knife.AddComponent<Collider>();
+		knife.AddComponent<SplitterSingleCut>();
+		Run("enter Knife Box");
+		Assert.False(Active("Knife"));
 		GameObject idle = new GameObject("Idle");
 		idle.AddComponent<Collider>();
 		idle.AddComponent<SplitterSingleCut>();
@@ -30,6 +38,17 @@ public class SplitTests : Play {
 		Assert.True(Active("Idle"));
 		Run("wait 0.04");
 		Assert.False(Active("Idle"));
+	}
+
+	[Fact]
+	public void ACornerOnThePlaneGoesToBothHalvesInTheTrianglesWinding() {
+		Level(1);
+		GameObject piece = new GameObject("Piece");
+		piece.AddComponent<MeshFilter>().mesh = new Mesh { vertices = new[] { Vector3.up, new Vector3(0, -1, 0), Vector3.right }, triangles = new[] { 0, 1, 2 } };
+		piece.AddComponent<Splitable>().Split(GameObject.Find("Blade").transform);
+		Mesh upper = Get<MeshFilter>("Piece Upper").mesh, lower = Get<MeshFilter>("Piece Lower").mesh;
+		Assert.Equal(new[] { Vector3.up, Vector3.zero, Vector3.right }, upper.triangles.Select(v => upper.vertices[v]));
+		Assert.Equal(new[] { Vector3.zero, new Vector3(0, -1, 0), Vector3.right }, lower.triangles.Select(v => lower.vertices[v]));
 	}
 
 	[Fact]

@@ -23,6 +23,7 @@ public class HomingMissile : MonoBehaviour {
 	void FixedUpdate() {
 		if (target == null || homingMissile == null) {
 			gpm = FindObjectOfType<GamePlayManager> ();
+			homingMissile = GetComponent<Rigidbody> ();
 			target = gpm.player.transform;
 				var targetRotation2 = Quaternion.LookRotation (target.transform.position - transform.position);
 				homingMissile.MoveRotation(Quaternion.RotateTowards (transform.rotation, targetRotation2, turn));
@@ -43,6 +44,8 @@ public class HomingMissile : MonoBehaviour {
 	}
 		
 	public IEnumerator OnCollisionEnter (Collision theCollision) {
+		if (missileMod == null)
+			yield break;
 		if (theCollision.gameObject.tag == "Player") {
 			gpm.healthBar.value -= 5;
 			SmokePrefab.emissionRate = 0f;

@@ -84,7 +84,8 @@ public class LevelSelection : MonoBehaviour
 	public void toCharacterSelection ()
 	{
 		btnSound.Play ();
-		Advertisement.Show ();
+		if (PlayerPrefs.GetInt (GameConstants.removeAds, 0) != 1)
+			Advertisement.Show ();
 		Application.LoadLevel ("CharacterSelection");
 	}
 

@@ -126,6 +126,12 @@ public class MenuTests : Play {
 
 	[Fact]
 	public void TheOtherButtonsLeaveForTheirScenes() {
+		PlayerPrefs.SetInt("removeAds", 1);
+		Load("LevelSelection");
+		Run("tap LevelSelection toCharacterSelection");
+		Assert.False(Printed("[ads] Show"));
+		Assert.Equal("CharacterSelection", Scene);
+		PlayerPrefs.SetInt("removeAds", 0);
 		Load("LevelSelection");
 		Run("tap LevelSelection toCharacterSelection");
 		Assert.True(Printed("[ads] Show"));

@@ -19,11 +19,11 @@ namespace MeshSplitting.SplitterMath
 
 		public static bool CompareVector2(ref Vector2 vecA, ref Vector2 vecB)
 		{
-			float phase = vecA.x - vecB.x;
-			if (phase < Threshold && phase > -Threshold)
+			float diff = vecA.x - vecB.x;
+			if (diff < Threshold && diff > -Threshold)
 			{
-				phase = vecA.y - vecB.y;
-				if (phase < Threshold && phase > -Threshold)
+				diff = vecA.y - vecB.y;
+				if (diff < Threshold && diff > -Threshold)
 					return true;
 			}
 			return false;
@@ -37,14 +37,14 @@ namespace MeshSplitting.SplitterMath
 
 		public static bool CompareVector3(ref Vector3 vecA, ref Vector3 vecB)
 		{
-			float phase = vecA.x - vecB.x;
-			if (phase < Threshold && phase > -Threshold)
+			float diff = vecA.x - vecB.x;
+			if (diff < Threshold && diff > -Threshold)
 			{
-				phase = vecA.y - vecB.y;
-				if (phase < Threshold && phase > -Threshold)
+				diff = vecA.y - vecB.y;
+				if (diff < Threshold && diff > -Threshold)
 				{
-					phase = vecA.z - vecB.z;
-					if (phase < Threshold && phase > -Threshold)
+					diff = vecA.z - vecB.z;
+					if (diff < Threshold && diff > -Threshold)
 						return true;
 				}
 			}

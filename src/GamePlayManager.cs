@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using System.Collections.Generic;
 using Sdkbox;
 using UnityEngine.Advertisements;
 using UnityEngine.UI;
@@ -34,7 +33,6 @@ public class GamePlayManager : MonoBehaviour
     public bool gameOverOneTime = false;
     private bool oneTimeRocketCheck = false;
     private bool oneTimeCheck = false,twoTimeCheck = false,adCheck = false;
-    private static Dictionary<string, int> ek;
 
     private bool sirenCheck = false;
     public bool reverseCheck = false;
@@ -59,7 +57,7 @@ public class GamePlayManager : MonoBehaviour
         if (GameConstants.activeLevel == 8) { 
             nextBtn.SetActive(false);
         }
-      rewardBasedVideoAd = FindObjectOfType<RewardedVideo>() as RewardedVideo; 
+      rewardBasedVideoAd = FindObjectOfType<RewardedVideo>(); 
       Invoke("RequestRewardedVideo", 1);
         Time.timeScale = 1;
         Advertisement.Initialize(GameConstants.UnityAndroidAdID);
@@ -297,8 +295,7 @@ public class GamePlayManager : MonoBehaviour
         if (GameConstants.activeLevel >= PlayerPrefs.GetInt(GameConstants.unlockedLevels, 0))
         {
             GameConstants.activeLevel++;
-            int val = GameConstants.activeLevel;
-            PlayerPrefs.SetInt(GameConstants.unlockedLevels, val);
+            PlayerPrefs.SetInt(GameConstants.unlockedLevels, GameConstants.activeLevel);
             PlayerPrefs.Save();
         }
         else

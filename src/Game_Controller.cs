@@ -86,8 +86,8 @@ public class Game_Controller : MonoBehaviour {
     }
     void movePlayer(GameObject obj, Vector3 pos, Vector3 rot)
     {
-        obj.transform.localPosition = new Vector3(pos.x, pos.y, pos.z);
-        obj.transform.eulerAngles = new Vector3(rot.x, rot.y, rot.z);
+        obj.transform.localPosition = pos;
+        obj.transform.eulerAngles = rot;
     }
     void Update()
     {

@@ -124,9 +124,7 @@ public class LevelSelection : MonoBehaviour
 	public void selectLevel (int num)
 	{
 		btnSound.Play ();
-		bool check = false;
-		check = checkIfLocked (num);
-		if (check) {
+		if (checkIfLocked (num)) {
 			GameConstants.activeLevel = num;
 		}
 	}

@@ -241,7 +241,7 @@ public class GamePlayManager : MonoBehaviour
     public void resumeGame()
     {
 
-        Invoke("testing1",0.4f);
+        Invoke("endPauseCheck",0.4f);
         
         listener.enabled = true;
         BtnSound.Play();
@@ -249,7 +249,7 @@ public class GamePlayManager : MonoBehaviour
         updateCheck = true;
         pausePanel.SetActive(false); 
     }
-    public void testing1()
+    public void endPauseCheck()
     {
         GameConstants.pauseCheck = false;
     }

@@ -25,8 +25,8 @@ public class HomingMissile : MonoBehaviour {
 			gpm = FindObjectOfType<GamePlayManager> ();
 			homingMissile = GetComponent<Rigidbody> ();
 			target = gpm.player.transform;
-				var targetRotation2 = Quaternion.LookRotation (target.transform.position - transform.position);
-				homingMissile.MoveRotation(Quaternion.RotateTowards (transform.rotation, targetRotation2, turn));
+				var targetRotation = Quaternion.LookRotation (target.transform.position - transform.position);
+				homingMissile.MoveRotation(Quaternion.RotateTowards (transform.rotation, targetRotation, turn));
 				Destroy (gameObject, 10f);
 		} else { 
 			homingMissile.velocity = transform.forward * missileVelocity;
